@@ -564,16 +564,12 @@ namespace jalrinia
         private void Button3_Click(object sender, EventArgs e)
         {
             float Salary, Sale;
-            // Each assignment inside the call stores 0 in the local first, so both boxes are
-            // overwritten with "0" whatever the user typed; the typed values are never read.
-            TextBox3.Text = Conversions.ToString(Salary = 0);
-            TextBox4.Text = Conversions.ToString(Sale = 0);
+            Salary = Conversions.ToSingle(TextBox3.Text);
+            Sale = Conversions.ToSingle(TextBox4.Text);
             float Com;
-            // Sale is always 0 here, so Com is always 0 (0 * 0.015 = 0). With a sale of 10000 the
-            // same line would give 150. Com is not shown or stored.
+            // With a sale of 10000 this gives 150. Com is not shown or stored.
             Com = (float)(Sale * 0.015);
-            // Salary is always 0 at this point, so the box always reports a salary of 0. The radio
-            // buttons are never consulted.
+            // The box reports the typed salary. The radio buttons are never consulted.
             Interaction.MsgBox("เงินเดือน :" + Conversions.ToString(Salary), MsgBoxStyle.OkOnly, "รวมเงิน");
         }
     }

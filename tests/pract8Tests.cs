@@ -93,5 +93,18 @@ namespace jalrinia.Tests
                 Assert.True(form.IsDisposed);
             }
         }
+
+        [Fact]
+        public void Calculate_ReportsTheTypedSalary()
+        {
+            using (var form = Shown())
+            {
+                Find(form, "TextBox3").Text = "15000";
+                Find(form, "TextBox4").Text = "10000";
+                Assert.Equal(Tuple.Create("รวมเงิน", "เงินเดือน :15000"), ClickAndAnswer(form, "Button3", DialogResult.OK));
+                Assert.Equal("15000", Find(form, "TextBox3").Text);
+                Assert.Equal("10000", Find(form, "TextBox4").Text);
+            }
+        }
     }
 }
