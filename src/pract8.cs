@@ -389,7 +389,11 @@ namespace jalrinia
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
+                if (_Button4 != null)
+                    _Button4.Click -= Button4_Click;
                 _Button4 = value;
+                if (_Button4 != null)
+                    _Button4.Click += Button4_Click;
             }
         }
 
@@ -404,8 +408,7 @@ namespace jalrinia
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                // Same swap again for Button3_Click. Button4 has no such wiring, so clicking it
-                // runs no code from this class.
+                // Same swap again for Button3_Click, and for Button4_Click in Button4's setter.
                 if (_Button3 != null)
                     _Button3.Click -= Button3_Click;
                 _Button3 = value;
@@ -571,6 +574,11 @@ namespace jalrinia
             Com = (float)(Sale * 0.015);
             // The box reports the typed salary. The radio buttons are never consulted.
             Interaction.MsgBox("เงินเดือน :" + Conversions.ToString(Salary), MsgBoxStyle.OkOnly, "รวมเงิน");
+        }
+
+        private void Button4_Click(object sender, EventArgs e)
+        {
+            this.Close();
         }
     }
 }

@@ -106,5 +106,15 @@ namespace jalrinia.Tests
                 Assert.Equal("10000", Find(form, "TextBox4").Text);
             }
         }
+
+        [Fact]
+        public void CloseProgram_ClosesTheWindow()
+        {
+            using (var form = Shown())
+            {
+                ((Button)Find(form, "Button4")).PerformClick();
+                Assert.True(form.IsDisposed);
+            }
+        }
     }
 }
