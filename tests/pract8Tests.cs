@@ -25,7 +25,7 @@ namespace jalrinia.Tests
                 box.DialogResult = answer;
             };
             timer.Start();
-            ((Button)form.Controls.Find(button, true)[0]).PerformClick();
+            ((Button)Find(form, button)).PerformClick();
             timer.Dispose();
             return Tuple.Create(caption, text);
         }
