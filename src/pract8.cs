@@ -570,10 +570,10 @@ namespace jalrinia
             Salary = Conversions.ToSingle(TextBox3.Text);
             Sale = Conversions.ToSingle(TextBox4.Text);
             float Com;
-            // With a sale of 10000 this gives 150. Com is not shown or stored.
+            // With a sale of 10000 this gives 150.
             Com = (float)(Sale * 0.015);
-            // The box reports the typed salary. The radio buttons are never consulted.
-            Interaction.MsgBox("เงินเดือน :" + Conversions.ToString(Salary), MsgBoxStyle.OkOnly, "รวมเงิน");
+            // The box reports the salary plus the commission. The radio buttons are never consulted.
+            Interaction.MsgBox("เงินเดือน :" + Conversions.ToString(Salary + Com), MsgBoxStyle.OkOnly, "รวมเงิน");
         }
 
         private void Button4_Click(object sender, EventArgs e)

@@ -95,13 +95,13 @@ namespace jalrinia.Tests
         }
 
         [Fact]
-        public void Calculate_ReportsTheTypedSalary()
+        public void Calculate_ReportsTheSalaryPlusCommission()
         {
             using (var form = Shown())
             {
                 Find(form, "TextBox3").Text = "15000";
                 Find(form, "TextBox4").Text = "10000";
-                Assert.Equal(Tuple.Create("รวมเงิน", "เงินเดือน :15000"), ClickAndAnswer(form, "Button3", DialogResult.OK));
+                Assert.Equal(Tuple.Create("รวมเงิน", "เงินเดือน :15150"), ClickAndAnswer(form, "Button3", DialogResult.OK));
                 Assert.Equal("15000", Find(form, "TextBox3").Text);
                 Assert.Equal("10000", Find(form, "TextBox4").Text);
             }
